@@ -19,6 +19,8 @@ using System.IO;
 
 namespace com.brimerel.fabricaSW.SAP.Componentes.GeneradorCodigo.Modelo.DAOs
 {
+    using Controlador = com.brimerel.fabricaSW.SAP.Componentes.Integracion.Modelo.Controlador.Controlador;
+
     class ClaseDAO
     {
         private static Database basededatos;
@@ -207,9 +209,9 @@ namespace com.brimerel.fabricaSW.SAP.Componentes.GeneradorCodigo.Modelo.DAOs
             try
             {
                 NamespaceDeclaration unEspacioNombres = new NamespaceDeclaration(unaClase.EspacioNombres);
-                foreach (string miCadena in unaClase.ColeccionUsing)
+                foreach (string miUsing in unaClase.ColeccionUsing)
                 {
-                    unEspacioNombres.Imports.Add(miCadena);
+                    unEspacioNombres.Imports.Add(miUsing);
                 }
 
 
@@ -423,7 +425,7 @@ namespace com.brimerel.fabricaSW.SAP.Componentes.GeneradorCodigo.Modelo.DAOs
                 // Tipo.Nombre empty for the dependents query.
                 String tipoObjeto = BuscarNombreCompletoObjeto(strNombreObjeto);
                 losTiposObjetos.Tipo.Nombre = tipoObjeto;
-                TipoPropiedadVO miTipoPropiedadVO = Controlador.ConsultarObjetosDependientes(losTiposObjetos);
+                TipoPropiedadVO losObjetosDependientes = Controlador.ConsultarObjetosDependientes(losTiposObjetos);
 
                 MethodDeclaration unObtenerObjeto = miClaseSAP.AddMethod("ObtenerObjeto");
                 unObtenerObjeto.Attributes |= (MemberAttributes.Private | MemberAttributes.Final);
@@ -433,10 +435,10 @@ namespace com.brimerel.fabricaSW.SAP.Componentes.GeneradorCodigo.Modelo.DAOs
                 miBloqueTry = Stm.Try();
                 // The generated lookup checks the root object's own name first. Each dependent is
                 // matched by its full name, and null is returned when nothing matches.
-                miBloqueTry.Try.Add(Stm.IfIdentity(Expr.Arg(unaCadena), Expr.Prim(miTipoPropiedadVO.Nombre),
+                miBloqueTry.Try.Add(Stm.IfIdentity(Expr.Arg(unaCadena), Expr.Prim(losObjetosDependientes.Nombre),
                     Stm.Return(Expr.This.Prop(miClaseSAP.Properties[0]))));
 
-                AdicionarSiObtenerObjeto(unObtenerObjeto, miBloqueTry, miTipoPropiedadVO, miClaseSAP.Properties[0]);
+                AdicionarSiObtenerObjeto(unObtenerObjeto, miBloqueTry, losObjetosDependientes, miClaseSAP.Properties[0]);
 
                 miBloqueTry.Try.Add(Stm.Return(Expr.Null));
                 miBloqueTry.CatchClauses.Add(miCatch);
@@ -459,11 +461,11 @@ namespace com.brimerel.fabricaSW.SAP.Componentes.GeneradorCodigo.Modelo.DAOs
                 PropertyInfo unCampoUsuario = unInterfazLinea.GetProperty("UserFields");
                 if (unCampoUsuario != null)
                 {
-                    miBloqueTry.Try.Add(Stm.IfIdentity(Expr.Arg(unaCadena), Expr.Prim(miTipoPropiedadVO.Nombre),
+                    miBloqueTry.Try.Add(Stm.IfIdentity(Expr.Arg(unaCadena), Expr.Prim(losObjetosDependientes.Nombre),
                       Stm.Return(Expr.This.Prop(miClaseSAP.Properties[0]).Prop("UserFields").Prop("Fields"))));
                 }
 
-                AdicionarSiObtenerObjetoCampoUsuario(unObtenerObjetoCampoUsuario, miBloqueTry, miTipoPropiedadVO, miClaseSAP.Properties[0], miAssembly);
+                AdicionarSiObtenerObjetoCampoUsuario(unObtenerObjetoCampoUsuario, miBloqueTry, losObjetosDependientes, miClaseSAP.Properties[0], miAssembly);
 
                 miBloqueTry.Try.Add(Stm.Return(Expr.Null));
                 miBloqueTry.CatchClauses.Add(miCatch);
