@@ -185,7 +185,8 @@ namespace Refly.CodeDom
 
         /// <summary>
         /// Writes each class of the namespace to outputPath + namespace + "\" + class + "." +
-        /// Provider.FileExtension: a folder per namespace, where the backslash maps to one.
+        /// Provider.FileExtension, the path that CrearClase compiles: in the namespace's folder on
+        /// Windows; under Mono on Linux the backslash is part of the file's name.
         /// </summary>
         public void GenerateCode(String outputPath, NamespaceDeclaration unEspacioNombres)
         {
