@@ -17,9 +17,10 @@ namespace com.brimerel.fabricaSW.SAP.Componentes.GeneradorCodigo.Ejemplo
             unaClase.Nombre = args[1];
             for (int i = 2; i < args.Length; i++)
             {
+                String[] lasPartes = args[i].Split(':');
                 CampoVO unCampo = new CampoVO();
-                unCampo.Nombre = args[i].Split(':')[0];
-                unCampo.Tipo = args[i].Split(':')[1];
+                unCampo.Nombre = lasPartes[0];
+                unCampo.Tipo = lasPartes[1];
                 unaClase.Campos.Add(unCampo);
             }
             unaClase.ColeccionUsing.AddRange(new String[] { "System", "System.Collections.Generic", "System.Reflection",
