@@ -258,13 +258,13 @@ namespace com.brimerel.fabricaSW.SAP.Componentes.GeneradorCodigo.Modelo.DAOs
                 // strNombreObjeto holds the relation of the last field processed in the loop
                 // above. With no fields it stays "", and the lookup "SAPbobsCOM.I" finds no type,
                 // so the GetMethod calls below throw.
-                Type unInterfazLinea = miAssembly.GetType("SAPbobsCOM.I" + strNombreObjeto);
+                Type unInterfazHeader = miAssembly.GetType("SAPbobsCOM.I" + strNombreObjeto);
                 // Strips the last character of the object name to form the "_Lines" interface
                 // name. For example, "Orders" gives "Order" and looks up
                 // "SAPbobsCOM.IOrder_Lines". The result can be null; it is not read again in this
                 // method.
                 String stringNombreLineaObjeto = strNombreObjeto.Substring(0, strNombreObjeto.Length - 1);
-                Type unInterfazHeader = miAssembly.GetType("SAPbobsCOM.I" + stringNombreLineaObjeto + "_Lines");
+                Type unInterfazLinea = miAssembly.GetType("SAPbobsCOM.I" + stringNombreLineaObjeto + "_Lines");
 
                 BinaryOpOperatorExpression unaErrorDescripcion = new BinaryOpOperatorExpression(Expr.Type("ConexionVO").Prop("Compania").Method("GetLastErrorCode").Invoke(),
                         Expr.Type("ConexionVO").Prop("Compania").Method("GetLastErrorDescription").Invoke(), CodeBinaryOperatorType.Add);
@@ -275,7 +275,7 @@ namespace com.brimerel.fabricaSW.SAP.Componentes.GeneradorCodigo.Modelo.DAOs
                 // own local named miError.
                 VariableDeclarationStatement unaVariable = Stm.Var("System.Int32", "miError");
 
-                MethodInfo unMetodoAdicionar = unInterfazLinea.GetMethod("Add");
+                MethodInfo unMetodoAdicionar = unInterfazHeader.GetMethod("Add");
                 if (unMetodoAdicionar != null)
                 {
                     MethodDeclaration unAdicionar = miClaseSAP.AddMethod("Adicionar");
@@ -297,7 +297,7 @@ namespace com.brimerel.fabricaSW.SAP.Componentes.GeneradorCodigo.Modelo.DAOs
                     unAdicionar.Body.Add(miBloqueTry);
                 }
 
-                MethodInfo unMetodoActualizar = unInterfazLinea.GetMethod("Update");
+                MethodInfo unMetodoActualizar = unInterfazHeader.GetMethod("Update");
                 if (unMetodoActualizar != null)
                 {
                     MethodDeclaration unActualizar = miClaseSAP.AddMethod("Actualizar");
@@ -321,7 +321,7 @@ namespace com.brimerel.fabricaSW.SAP.Componentes.GeneradorCodigo.Modelo.DAOs
                 // Remove.
                 if (!strNombreObjeto.Equals("Documents"))
                 {
-                    MethodInfo unMetodoRemover = unInterfazLinea.GetMethod("Remove");
+                    MethodInfo unMetodoRemover = unInterfazHeader.GetMethod("Remove");
                     if (unMetodoRemover != null)
                     {
                         MethodDeclaration unRemover = miClaseSAP.AddMethod("Remover");
@@ -341,7 +341,7 @@ namespace com.brimerel.fabricaSW.SAP.Componentes.GeneradorCodigo.Modelo.DAOs
                     }
                 }
 
-                MethodInfo unMetodoCancelar = unInterfazLinea.GetMethod("Cancel");
+                MethodInfo unMetodoCancelar = unInterfazHeader.GetMethod("Cancel");
                 if (unMetodoCancelar != null)
                 {
                     MethodDeclaration unCancelar = miClaseSAP.AddMethod("Cancelar");
@@ -359,7 +359,7 @@ namespace com.brimerel.fabricaSW.SAP.Componentes.GeneradorCodigo.Modelo.DAOs
                     unCancelar.Body.Add(miBloqueTry);
                 }
 
-                MethodInfo unMetodoCerrar = unInterfazLinea.GetMethod("Close");
+                MethodInfo unMetodoCerrar = unInterfazHeader.GetMethod("Close");
                 if (unMetodoCerrar != null)
                 {
                     MethodDeclaration unCerrar = miClaseSAP.AddMethod("Cerrar");
@@ -377,7 +377,7 @@ namespace com.brimerel.fabricaSW.SAP.Componentes.GeneradorCodigo.Modelo.DAOs
                     unCerrar.Body.Add(miBloqueTry);
                 }
 
-                MethodInfo unMetodoLlave = unInterfazLinea.GetMethod("GetByKey");
+                MethodInfo unMetodoLlave = unInterfazHeader.GetMethod("GetByKey");
                 if (unMetodoLlave != null)
                 {
                     MethodDeclaration unGetByKey = miClaseSAP.AddMethod("GetByKey");
@@ -458,7 +458,7 @@ namespace com.brimerel.fabricaSW.SAP.Componentes.GeneradorCodigo.Modelo.DAOs
                 // The root object's user fields are returned only when its interface has a
                 // UserFields property. Otherwise only the dependents can match, and unknown names
                 // give null.
-                PropertyInfo unCampoUsuario = unInterfazLinea.GetProperty("UserFields");
+                PropertyInfo unCampoUsuario = unInterfazHeader.GetProperty("UserFields");
                 if (unCampoUsuario != null)
                 {
                     miBloqueTry.Try.Add(Stm.IfIdentity(Expr.Arg(unaCadena), Expr.Prim(losObjetosDependientes.Nombre),
