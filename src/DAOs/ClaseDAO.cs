@@ -256,8 +256,7 @@ namespace com.brimerel.fabricaSW.SAP.Componentes.GeneradorCodigo.Modelo.DAOs
 
                 Assembly miAssembly = Assembly.Load(AssemblyName.GetAssemblyName(ConfigurationManager.AppSettings["DI-API"]));
                 // strNombreObjeto holds the relation of the last field processed in the loop
-                // above. With no fields it stays "", and the lookup "SAPbobsCOM.I" finds no type,
-                // so the GetMethod calls below throw.
+                // above. With no fields it stays "", and the Substring below throws.
                 Type unInterfazHeader = miAssembly.GetType("SAPbobsCOM.I" + strNombreObjeto);
                 // Strips the last character of the object name to form the "_Lines" interface
                 // name. For example, "Orders" gives "Order" and looks up
