@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 
 using Refly.CodeDom.Expressions;
 using Refly.CodeDom.Statements;
@@ -38,7 +37,6 @@ namespace com.brimerel.fabricaSW.SAP.Componentes.GeneradorCodigo.Modelo.DAOs
                 // non-enum type with this exact name. It returns the assembly-qualified name, or
                 // "" when none is found.
                 Module[] losModulos = Assembly.Load(AssemblyName.GetAssemblyName(ConfigurationManager.AppSettings["DI-API"])).GetModules();
-                List<Type> listaTipo = new List<Type>();
                 foreach (Module miModulo in losModulos)
                 {
                     foreach (Type myClassType in miModulo.GetTypes())
@@ -87,8 +85,6 @@ namespace com.brimerel.fabricaSW.SAP.Componentes.GeneradorCodigo.Modelo.DAOs
 
         private static void AdicionarMetodoLinea(MethodDeclaration unMetodo, TryCatchFinallyStatement unBloqueTry, TipoPropiedadVO unosObjetos, PropertyDeclaration unaPropiedad)
         {
-            Assembly miAssembly = Assembly.Load(AssemblyName.GetAssemblyName(ConfigurationManager.AppSettings["DI-API"]));
-
             foreach (TipoPropiedadVO miObjeto in unosObjetos.Lista)
             {
                 // Type.GetType needs an assembly-qualified name for the DI API type, as produced
@@ -118,8 +114,6 @@ namespace com.brimerel.fabricaSW.SAP.Componentes.GeneradorCodigo.Modelo.DAOs
 
         private static void SetMetodoLinea(MethodDeclaration unMetodo, TryCatchFinallyStatement unBloqueTry, TipoPropiedadVO unosObjetos, PropertyDeclaration unaPropiedad)
         {
-            Assembly miAssembly = Assembly.Load(AssemblyName.GetAssemblyName(ConfigurationManager.AppSettings["DI-API"]));
-
             foreach (TipoPropiedadVO miObjeto in unosObjetos.Lista)
             {
                 Type interfaz = Type.GetType(miObjeto.Tipo.Nombre).GetInterface("I" + miObjeto.Tipo.NombrePropiedad);
