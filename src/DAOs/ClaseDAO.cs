@@ -39,11 +39,11 @@ namespace com.brimerel.fabricaSW.SAP.Componentes.GeneradorCodigo.Modelo.DAOs
                 Module[] losModulos = Assembly.Load(AssemblyName.GetAssemblyName(ConfigurationManager.AppSettings["DI-API"])).GetModules();
                 foreach (Module miModulo in losModulos)
                 {
-                    foreach (Type myClassType in miModulo.GetTypes())
+                    foreach (Type miTipo in miModulo.GetTypes())
                     {
-                        if (!myClassType.IsEnum && myClassType.Name.Equals(unObjeto))
+                        if (!miTipo.IsEnum && miTipo.Name.Equals(unObjeto))
                         {
-                            return myClassType.AssemblyQualifiedName;
+                            return miTipo.AssemblyQualifiedName;
                         }
                     }
                 }
@@ -238,11 +238,11 @@ namespace com.brimerel.fabricaSW.SAP.Componentes.GeneradorCodigo.Modelo.DAOs
                     // company connection. It uses the class's own name as the BoObjectTypes
                     // member, so the class name must match an enum member or the output will not
                     // compile.
-                    Expression Igual = Expr.Cast(strNombreObjeto,
+                    Expression miObjetoNegocio = Expr.Cast(strNombreObjeto,
                         Expr.Type("ConexionVO").Prop("Compania").
                             Method("GetBusinessObject").Invoke(
                                     Expr.Type("BoObjectTypes").Field(unaClase.Nombre)));
-                    miBloqueTry.Try.AddAssign(miCampoSAP, Igual);
+                    miBloqueTry.Try.AddAssign(miCampoSAP, miObjetoNegocio);
                 }
 
                 miBloqueTry.CatchClauses.Add(miCatch);
@@ -790,15 +790,15 @@ namespace com.brimerel.fabricaSW.SAP.Componentes.GeneradorCodigo.Modelo.DAOs
                 unMetodoCampoUsuario.Body.AddAssign(Expr.Var(miLista), Expr.New("List<TipoPropiedadVO>"));
                 unMetodoCampoUsuario.Body.AddAssign(Expr.Var(unaPropiedadUserField), Expr.This.Method("ObtenerObjetoCampoUsuario").Invoke(Expr.Arg(miCadena)));
 
-                BinaryOpOperatorExpression miOps = new BinaryOpOperatorExpression(Expr.Var(miContadorCampoUsuario), Expr.Var(unaPropiedadUserField).Prop("Count"), CodeBinaryOperatorType.LessThan);
-                BinaryOpOperatorExpression miOps2 = new BinaryOpOperatorExpression(Expr.Var(miContadorCampoUsuario), Expr.Prim(1), CodeBinaryOperatorType.Add);
+                BinaryOpOperatorExpression miCondicionCampos = new BinaryOpOperatorExpression(Expr.Var(miContadorCampoUsuario), Expr.Var(unaPropiedadUserField).Prop("Count"), CodeBinaryOperatorType.LessThan);
+                BinaryOpOperatorExpression miSumaCampos = new BinaryOpOperatorExpression(Expr.Var(miContadorCampoUsuario), Expr.Prim(1), CodeBinaryOperatorType.Add);
 
                 // The loop runs only when Fields is not null. It turns every user field into a
                 // TipoPropiedadVO marked CampoUsuario, and an object without user fields gives an
                 // empty list.
                 IterationStatement miLoopCampos = Stm.For(
-                    Stm.Assign(Expr.Var(miContadorCampoUsuario), Expr.Prim(0)), miOps,
-                    Stm.Assign(Expr.Var(miContadorCampoUsuario), miOps2));
+                    Stm.Assign(Expr.Var(miContadorCampoUsuario), Expr.Prim(0)), miCondicionCampos,
+                    Stm.Assign(Expr.Var(miContadorCampoUsuario), miSumaCampos));
 
                 VariableDeclarationStatement miTipoPropiedadVO = Stm.Var("TipoPropiedadVO", "miTipo");
                 VariableDeclarationStatement miFieldTipoPropiedadVO = Stm.Var("Field", "miCampo");
@@ -843,9 +843,9 @@ namespace com.brimerel.fabricaSW.SAP.Componentes.GeneradorCodigo.Modelo.DAOs
                 }
                 return true;
             }
-            catch (Exception miExepcion)
+            catch (Exception miExcepcion)
             {
-                throw miExepcion;
+                throw miExcepcion;
             }
 
         }
