@@ -416,8 +416,7 @@ namespace com.brimerel.fabricaSW.SAP.Componentes.GeneradorCodigo.Modelo.DAOs
                 losTiposObjetos.Nombre = strNombreObjeto;
                 // An empty result here, meaning no non-enum type with that name was found, leaves
                 // Tipo.Nombre empty for the dependents query.
-                String tipoObjeto = BuscarNombreCompletoObjeto(strNombreObjeto);
-                losTiposObjetos.Tipo.Nombre = tipoObjeto;
+                losTiposObjetos.Tipo.Nombre = BuscarNombreCompletoObjeto(strNombreObjeto);
                 TipoPropiedadVO losObjetosDependientes = Controlador.ConsultarObjetosDependientes(losTiposObjetos);
 
                 MethodDeclaration unObtenerObjeto = miClaseSAP.AddMethod("ObtenerObjeto");
@@ -622,13 +621,12 @@ namespace com.brimerel.fabricaSW.SAP.Componentes.GeneradorCodigo.Modelo.DAOs
 
                 TipoPropiedadVO unTipoPropiedadObjeto = new TipoPropiedadVO();
                 unTipoPropiedadObjeto.Nombre = strNombreObjeto;
-                tipoObjeto = BuscarNombreCompletoObjeto(strNombreObjeto);
-                unTipoPropiedadObjeto.Tipo.Nombre = tipoObjeto;
+                unTipoPropiedadObjeto.Tipo.Nombre = BuscarNombreCompletoObjeto(strNombreObjeto);
                 TipoPropiedadVO miTipoPropiedadObjetoVO = Controlador.ConsultarObjetosDependientes(unTipoPropiedadObjeto);
 
                 MethodDeclaration unAdicionarLineas = miClaseSAP.AddMethod("AdicionarLineas");
                 unAdicionarLineas.Attributes |= (MemberAttributes.Private | MemberAttributes.Final);
-                unaCadena = unAdicionarLineas.Signature.Parameters.Add("System.String", "unObjeto");
+                unAdicionarLineas.Signature.Parameters.Add("System.String", "unObjeto");
                 miBloqueTry = Stm.Try();
 
                 AdicionarMetodoLinea(unAdicionarLineas, miBloqueTry, miTipoPropiedadObjetoVO, miClaseSAP.Properties[0]);
@@ -640,8 +638,8 @@ namespace com.brimerel.fabricaSW.SAP.Componentes.GeneradorCodigo.Modelo.DAOs
 
                 MethodDeclaration unSetMetodoLinea = miClaseSAP.AddMethod("SetMetodoLinea");
                 unSetMetodoLinea.Attributes |= (MemberAttributes.Private | MemberAttributes.Final);
-                unaCadena = unSetMetodoLinea.Signature.Parameters.Add("System.String", "unObjeto");
-                unaCadena = unSetMetodoLinea.Signature.Parameters.Add("System.Int32", "unaLinea");
+                unSetMetodoLinea.Signature.Parameters.Add("System.String", "unObjeto");
+                unSetMetodoLinea.Signature.Parameters.Add("System.Int32", "unaLinea");
                 miBloqueTry = Stm.Try();
 
                 SetMetodoLinea(unSetMetodoLinea, miBloqueTry, miTipoPropiedadObjetoVO, miClaseSAP.Properties[0]);
@@ -838,8 +836,7 @@ namespace com.brimerel.fabricaSW.SAP.Componentes.GeneradorCodigo.Modelo.DAOs
                     {
                         messages += error.ErrorText + Environment.NewLine;
                     }
-                    Exception miExpcecion = new Exception(messages);
-                    throw miExpcecion;
+                    throw new Exception(messages);
                 }
                 return true;
             }
